@@ -397,9 +397,9 @@ public class CarWheel : MonoBehaviour
 		float result;
 		// Divides out m_DeltaTimeFactor before the lookup and multiplies it back on the result, so
 		// the slope is worked out on unscaled values.
-		float hf = CarWheelFriction.GetValue(CarWheelFriction.MCsideways, asymValue / m_DeltaTimeFactor, asymSlip);
+		float hf = CarWheelFriction.GetValue(Coefs, asymValue / m_DeltaTimeFactor, asymSlip);
 		
-		result = CarWheelFriction.GetSlope(CarWheelFriction.MCsideways, absSlip, hf + (absSlip - asymSlip) * valueFactor) * m_DeltaTimeFactor;
+		result = CarWheelFriction.GetSlope(Coefs, absSlip, hf + (absSlip - asymSlip) * valueFactor) * m_DeltaTimeFactor;
 		
 		return result;
 	}

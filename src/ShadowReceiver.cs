@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a terrain piece that receives the car's shadow.
+/// </summary>
+public class ShadowReceiver : MonoBehaviour {
+}
