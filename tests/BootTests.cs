@@ -11,7 +11,7 @@ public class BootTests : GameTest
 		Assert.Contains("Please press button to download cache.", GUI.labels);
 		Do("touch 400 240");
 		Do("untouch");
-		Frames(2);
+		Frames(3);
 		Assert.True(File.Exists(Path.Combine(dir, "obb", "main.1.obb")));
 		Assert.Equal("start", Application.loadedLevelName);
 	}
