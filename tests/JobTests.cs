@@ -215,10 +215,8 @@ public class JobTests : GameTest
 		Do("click BtnLevelList");
 		Frames(1);
 		Assert.Null(Find("BtnRace"));
-		BtnLoadScene way1 = Get<BtnLoadScene>("Level1"), way3 = Get<BtnLoadScene>("Level3");
-		Assert.False(way1.LockIcon.gameObject.activeSelf);
-		Assert.True(way3.LockIcon.gameObject.activeSelf);
-		Assert.Equal(new[] { true, true, false }, System.Array.ConvertAll(way1.TrophyIcons, t => t.gameObject.activeSelf));
+		Assert.Equal(new[] { false, false, true }, System.Array.ConvertAll(new[] { 1, 2, 3 }, n => Get<BtnLoadScene>("Level" + n).LockIcon.gameObject.activeSelf));
+		Assert.Equal(new[] { true, true, false }, System.Array.ConvertAll(Get<BtnLoadScene>("Level1").TrophyIcons, t => t.gameObject.activeSelf));
 		Transform panel = Find("LevelPanel").transform;
 		Do("press BtnRight");
 		Frames(5);

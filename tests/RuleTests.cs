@@ -216,21 +216,4 @@ public class UnlockRuleTests : GameTest
 		Way.EndScene();
 		Assert.Equal(3, PlayerPrefs.GetInt("MaxLevel"));
 	}
-
-	[Fact]
-	public void TheLevelListOpensLevelsUpToMaxLevelPlusOneAndShowsTheirTrophies()
-	{
-		PlayerPrefs.SetInt("way1trophys", 2);
-		Go("garage");
-		Do("click BtnLevelList");
-		Frames(1);
-		Assert.Equal(new[] { false, false, true }, System.Array.ConvertAll(new[] { 1, 2, 3 }, n => Get<BtnLoadScene>("Level" + n).LockIcon.gameObject.activeSelf));
-		Assert.Equal(new[] { true, true, false }, System.Array.ConvertAll(Get<BtnLoadScene>("Level1").TrophyIcons, t => t.gameObject.activeSelf));
-		Do("click Level3");
-		Frames(1);
-		Assert.Equal("garage", Application.loadedLevelName);
-		Do("click Level2");
-		Frames(1);
-		Assert.Equal("way2", Application.loadedLevelName);
-	}
 }
