@@ -67,6 +67,7 @@ public static class Host
 		if (verb == "show") { Show(w.Length > 1 ? w[1] : null); return; }
 
 		if (w.Length < 2 || System.Array.IndexOf(new string[] { "click", "press", "release", "send", "move", "ground" }, verb) < 0) { Print("unknown command " + verb); return; }
+		if (verb != "move" && verb != "ground") Engine.StartDue();
 		GameObject g = GameObject.Find(w[1]);
 		if (!g) { Print("no active object " + w[1]); return; }
 		if (verb == "click") g.SendMessage("OnClick");

@@ -161,6 +161,7 @@ public static class Scenes
 		BtnExitLivelList be = Add<BtnExitLivelList>("BtnExitList", levelList);
 		be.levelList = levelList.transform;
 		be.showArray = menu;
+		Add<BtnGarage>("BtnGarage", levelList);
 		GameObject scroll = Make("LevelPanel", levelList);
 		for (int n = 1; n <= 3; n++)
 		{

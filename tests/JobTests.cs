@@ -36,30 +36,33 @@ public class JobTests : GameTest
 	[Fact]
 	public void J4_BuyingTakesThePriceAndOwnsTheCarOnlyWithEnoughMoney()
 	{
+		// The shop opens on the owned Lada, so Buy is first shown by the click just before it.
+		PlayerPrefs.SetInt("Lada", 1);
 		Go("carshop", null);
+		Do("click BtnNext");
 		Do("click BtnBuy");
 		Frames(1);
 		Assert.True(Played("cash"));
-		Assert.Equal(1000, PlayerPrefs.GetInt("Money"));
-		Assert.Equal("1000", Text("lblMoney"));
-		Assert.Equal(2, PlayerPrefs.GetInt("Lada"));
-		Assert.Equal("Lada", PlayerPrefs.GetString("PlayerCar"));
+		Assert.Equal(500, PlayerPrefs.GetInt("Money"));
+		Assert.Equal("500", Text("lblMoney"));
+		Assert.Equal(2, PlayerPrefs.GetInt("Beetle"));
+		Assert.Equal("Beetle", PlayerPrefs.GetString("PlayerCar"));
 		Assert.NotNull(Find("BtnSelect"));
+		Do("click BtnPrev");
 		Do("click BtnPrev");
 		Do("click BtnBuy");
 		Assert.True(Played("error"));
-		Assert.Equal(1000, PlayerPrefs.GetInt("Money"));
+		Assert.Equal(500, PlayerPrefs.GetInt("Money"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Hummer"));
 	}
 
 	[Fact]
 	public void J5_SelectingAnOwnedCarMakesItThePlayerCar()
 	{
-		PlayerPrefs.SetInt("Lada", 2);
+		// Select is first shown by the click just before it.
 		PlayerPrefs.SetInt("Beetle", 1);
-		Go("carshop", "Lada");
+		Go("carshop", null);
 		Do("click BtnNext");
-		Frames(1);
 		Do("click BtnSelect");
 		Assert.Equal("Beetle", PlayerPrefs.GetString("PlayerCar"));
 		Assert.Equal(2, PlayerPrefs.GetInt("Beetle"));
@@ -235,7 +238,12 @@ public class JobTests : GameTest
 		Do("click BtnLevelList");
 		Do("click Level3");
 		Frames(1);
+		Assert.NotNull(Find("LevelList"));
+		Do("click BtnGarage");
+		Frames(1);
 		Assert.Equal("garage", Application.loadedLevelName);
+		Assert.Null(Find("LevelList"));
+		Do("click BtnLevelList");
 		Do("click Level1");
 		Frames(1);
 		Assert.Equal("way1", Application.loadedLevelName);
