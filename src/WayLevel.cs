@@ -380,6 +380,20 @@ public class WayLevel : MonoBehaviour {
 			SetSpriteAlpha(MsgNoFuel, 0.5f + 0.5f* Mathf.Sin(Time.timeSinceLevelLoad*15f));
 		}	
 		
+		// Escape leaves the race after the finish and restarts while a stall message is showing.
+		// Otherwise it opens the pause menu. A release holds for one frame, whatever number of
+		// FixedUpdates that frame runs, so it is read here.
+		if (Input.GetKeyUp (KeyCode.Escape)){
+			if (ended){
+				ExitRace();
+			} else if (msgMode > 0) {
+				RestartLevel();
+			} else {
+				SwitchGameGUIElements(false);
+				SwitchMenuGUIElements(true);
+			}
+		}
+		
 	}
 	
 	
@@ -407,19 +421,6 @@ public class WayLevel : MonoBehaviour {
 		}
 		
 		CorrectCarPosition();		
-		
-		// Escape leaves the race after the finish and restarts while a stall message is showing.
-		// Otherwise it opens the pause menu.
-		if (Input.GetKeyUp (KeyCode.Escape)){
-			if (ended){
-				ExitRace();
-			} else if (msgMode > 0) {
-				RestartLevel();
-			} else {
-				SwitchGameGUIElements(false);
-				SwitchMenuGUIElements(true);
-			}
-		}
 		
 	}
 
