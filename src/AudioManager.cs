@@ -17,7 +17,7 @@ public class AudioManager : MonoBehaviour {
 		}
 
 		int useSound = PlayerPrefs.GetInt("UseSound",1);	
-		SetAudio(useSound == 1 ? true : false);
+		SetAudio(useSound == 1);
 	}
 	
 	public void PlaySound(string soundName){

@@ -44,7 +44,6 @@ public class BtnLoadScene : MonoBehaviour {
 	/// </summary>
 	int ExtractLevelNumber(string levelName)
 	{
-		string tmp = levelName.Substring(3, levelName.Length-3); 
-		return int.Parse(tmp);
+		return int.Parse(levelName.Substring(3, levelName.Length-3));
 	}
 }

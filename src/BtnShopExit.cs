@@ -24,7 +24,6 @@ public class BtnShopExit : MonoBehaviour {
 	
 	string GetPlayerCar()
     {
-        string choice = PlayerPrefs.GetString("PlayerCar", "nocar");
-        return choice;
+        return PlayerPrefs.GetString("PlayerCar", "nocar");
     }
 }

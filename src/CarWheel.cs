@@ -132,7 +132,6 @@ public class CarWheel : MonoBehaviour
 			MudEmitter = GameObject.Find("MudEmitter" + emitterName);
 			WaterEmitter = GameObject.Find("WaterEmitterShallow" + emitterName);
 			MainRigidbody = this.transform.root.rigidbody;
-			WayLevel level = (WayLevel)GameObject.Find("_Level").GetComponent(typeof(WayLevel));
 			carName = PlayerPrefs.GetString("PlayerCar","nocar");
 		}
 	
@@ -394,14 +393,11 @@ public class CarWheel : MonoBehaviour
 	
 	float GetFixedSlope(float[] Coefs, float absSlip, float asymSlip, float asymValue, float valueFactor)
 	{
-		float result;
 		// Divides out m_DeltaTimeFactor before the lookup and multiplies it back on the result, so
 		// the slope is worked out on unscaled values.
 		float hf = CarWheelFriction.GetValue(Coefs, asymValue / m_DeltaTimeFactor, asymSlip);
 		
-		result = CarWheelFriction.GetSlope(Coefs, absSlip, hf + (absSlip - asymSlip) * valueFactor) * m_DeltaTimeFactor;
-		
-		return result;
+		return CarWheelFriction.GetSlope(Coefs, absSlip, hf + (absSlip - asymSlip) * valueFactor) * m_DeltaTimeFactor;
 	}
 	
 	public void SetWheelRadius (float newRadius){

@@ -19,7 +19,6 @@ public class CheckWhereToGo : MonoBehaviour {
 	
 	string GetPlayerCar()
     {
-        string choice = PlayerPrefs.GetString("PlayerCar", "nocar");
-        return choice;
+        return PlayerPrefs.GetString("PlayerCar", "nocar");
     }
 }

@@ -432,8 +432,6 @@ public class UpgradesAndShaders : MonoBehaviour {
 	
 	
 	public void InitShaders() {
-		Color c = new Color();
-		
 		cubemap = Application.loadedLevelName;
 		Cubemap cube = Resources.Load("refl/"+cubemap) as Cubemap;
 		if (!cube) Debug.Log("Cubemap not loaded!");
@@ -608,12 +606,11 @@ public class UpgradesAndShaders : MonoBehaviour {
 	}
 	
 	public Color LoadColor(string matName, string paint, Color def) {
-		Color c = new Color(
+		return new Color(
 		PlayerPrefs.GetFloat(gameObject.name+matName+paint+"r",def.r),
 		PlayerPrefs.GetFloat(gameObject.name+matName+paint+"g",def.g),
 		PlayerPrefs.GetFloat(gameObject.name+matName+paint+"b",def.b),
 		PlayerPrefs.GetFloat(gameObject.name+matName+paint+"a",def.a));
-		return c;
 	}
 	
 	

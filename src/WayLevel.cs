@@ -245,7 +245,7 @@ public class WayLevel : MonoBehaviour {
 		
 		
 		// The jerrycan button shows only when upgrade 17 has status 3.
-		btnJerrycan.gameObject.SetActive((bool) (us.upgrades[17].status == 3));
+		btnJerrycan.gameObject.SetActive(us.upgrades[17].status == 3);
 		
 		// The racer is spawned unless CarsQuality is 0. The default is 2.
 		if (PlayerPrefs.GetInt("CarsQuality", 2)>0){
@@ -292,8 +292,7 @@ public class WayLevel : MonoBehaviour {
 	string GetPlayerCar(){
 		// "nocar" is used as a Resources path, so Instantiate gets whatever Resources.Load returns
 		// for it.
-		string nowCar = PlayerPrefs.GetString("PlayerCar", "nocar");
-		return nowCar;
+		return PlayerPrefs.GetString("PlayerCar", "nocar");
 	}
 
 	
@@ -703,8 +702,7 @@ public class WayLevel : MonoBehaviour {
 	int ExtractLevelNumber(string levelName){
 		// The first three characters are dropped, so "way12" gives 12. A non-numeric remainder
 		// makes int.Parse throw.
-		string numeric = levelName.Substring(3, levelName.Length-3);
-		return (int.Parse(numeric));
+		return int.Parse(levelName.Substring(3, levelName.Length-3));
     }
 	
 	void CountCoins(){
@@ -732,7 +730,6 @@ public class WayLevel : MonoBehaviour {
 				am.PlaySound("alarm");
 				
 				MsgHydrolock.gameObject.SetActive(true);
-				UISprite s = (UISprite) MsgHydrolock.GetComponent(typeof(UISprite));
 				
 			}
 			
@@ -741,7 +738,6 @@ public class WayLevel : MonoBehaviour {
 				AudioManager am = (AudioManager) GameObject.Find("_AudioManager").GetComponent(typeof(AudioManager));
 				am.PlaySound("alarm");
 				MsgNoFuel.gameObject.SetActive(true);
-				UISprite s = (UISprite) MsgHydrolock.GetComponent(typeof(UISprite));
 			}
 			
 		engineStopped = true;

@@ -28,8 +28,7 @@ public class btOptionCarLevel : MonoBehaviour {
 	
 	void OnClick ()
 	{
-			int status = 0;
-			status = PlayerPrefs.GetInt("CarsQuality", 2);		
+			int status = PlayerPrefs.GetInt("CarsQuality", 2);		
 			// Cycles 0, 1, 2, 3 and back to 0.
 			status++;
 			if (status>3) status = 0;
