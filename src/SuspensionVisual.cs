@@ -51,7 +51,7 @@ public class SuspensionVisual : MonoBehaviour {
 				AxleFront.localPosition = (FR.localPosition + FL.localPosition) / 2;
 				// Converts to degrees; -1.6 acts as the track width. Equal heights give 180
 				// degrees.
-				float ang = Mathf.Atan2((fL - fR), -1.6f) * 57.29578f;
+				float ang = Mathf.Atan2((fL - fR), -1.6f) * Mathf.Rad2Deg;
 				AxleFront.localRotation = Quaternion.Euler(new Vector3(0, 0, ang));
 				
 			}
@@ -64,7 +64,7 @@ public class SuspensionVisual : MonoBehaviour {
 				AxleBack.localPosition = (BR.localPosition + BL.localPosition) / 2;
 				// The operands and sign are mirrored relative to the front axle so both tilt the
 				// same way.
-				float ang = Mathf.Atan2((bR - bL), -1.6f) * 57.29578f;
+				float ang = Mathf.Atan2((bR - bL), -1.6f) * Mathf.Rad2Deg;
 				AxleBack.localRotation = Quaternion.Euler(new Vector3(0, 0, -ang));
 
 			}
@@ -74,7 +74,7 @@ public class SuspensionVisual : MonoBehaviour {
 				
 				// Uses the axle position already set this frame, so it must run after the axle
 				// block, and AxleFront must exist.
-				float ang = Mathf.Atan2(AxleFront.localPosition.y - 0.5f, 1.1f ) * 57.29578f;
+				float ang = Mathf.Atan2(AxleFront.localPosition.y - 0.5f, 1.1f ) * Mathf.Rad2Deg;
 				
 				CardanFront.localPosition = (FR.localPosition + FL.localPosition) / 2;
 				CardanFront.localRotation = Quaternion.Euler(new Vector3(-ang, 0, 0));
@@ -82,7 +82,7 @@ public class SuspensionVisual : MonoBehaviour {
 
 			if (CardanBack) {
 				
-				float ang = -Mathf.Atan2(AxleBack.localPosition.y - 0.5f, -1.1f ) * 57.29578f;
+				float ang = -Mathf.Atan2(AxleBack.localPosition.y - 0.5f, -1.1f ) * Mathf.Rad2Deg;
 				
 				CardanBack.localPosition = (BR.localPosition + BL.localPosition) / 2;
 				CardanBack.localRotation = Quaternion.Euler(new Vector3(ang, 0, 0));
