@@ -46,13 +46,13 @@ public class CarWheel : MonoBehaviour
 	private float emit;
 	private bool isGame;
 
-	private float defaultWheeRadius;
+	private float defaultWheelRadius;
 	private Rigidbody MainRigidbody;
 	public bool isBroken;
 	private Transform MeshObject;
 	private float deformation;
 	private float MaxHitForce = 90000;
-	private float HitForceDelimiter = 90000;
+	private float HitForceDivisor = 90000;
 	private string carName;
 	private bool removed;
 	
@@ -144,7 +144,7 @@ public class CarWheel : MonoBehaviour
 		{
 			RecalculateStuff();
 		}
-		defaultWheeRadius = m_wheel.radius;
+		defaultWheelRadius = m_wheel.radius;
 	}
 	
 	public void RecalculateStuff()
@@ -194,10 +194,10 @@ public class CarWheel : MonoBehaviour
 			if (m_wheelHit.force > MaxHitForce)
 			{
 				//fix hit effect
-				MeshObject.transform.RotateAround(new Vector3(0.0f,0.0f,1.0f),0.3f * (m_wheelHit.force-MaxHitForce)/HitForceDelimiter);
+				MeshObject.transform.RotateAround(new Vector3(0.0f,0.0f,1.0f),0.3f * (m_wheelHit.force-MaxHitForce)/HitForceDivisor);
 				// With the defaults, a 135000 hit adds 0.5. After SetMaxWheelHitForce(50000), a
 				// 105000 hit adds 11 and removes the wheel at once.
-				deformation +=(m_wheelHit.force-MaxHitForce)/HitForceDelimiter;
+				deformation +=(m_wheelHit.force-MaxHitForce)/HitForceDivisor;
 				
 				//wheel effect
 				if (UnityEngine.Random.Range(0f,1f)>0.5)
@@ -221,10 +221,10 @@ public class CarWheel : MonoBehaviour
 					else
 						PrefabName = "Car_" + MeshObject.gameObject.name;
 
-					var Wheelw = Instantiate(Resources.Load ("Wheels/" + PrefabName, typeof(GameObject))) as GameObject;
-					Wheelw.transform.position = MeshObject.transform.position;
-					Wheelw.transform.rotation = MeshObject.transform.rotation;
-					Wheelw.transform.localScale = MeshObject.transform.lossyScale;
+					var looseWheel = Instantiate(Resources.Load ("Wheels/" + PrefabName, typeof(GameObject))) as GameObject;
+					looseWheel.transform.position = MeshObject.transform.position;
+					looseWheel.transform.rotation = MeshObject.transform.rotation;
+					looseWheel.transform.localScale = MeshObject.transform.lossyScale;
 				}
 				
 				//wheel "mend"
@@ -243,27 +243,27 @@ public class CarWheel : MonoBehaviour
 			m_sidewaysSlipRatio = GetWheelSlipRatio(m_wheelHit.sidewaysSlip, FSC.extremumSlip * m_sidewaysFrictionPeak.x, FSC.asymptoteSlip);
 			
 			//fix sideways to FixedSlopeController
-			float absSidewaysSlip = Mathf.Abs(m_wheelHit.sidewaysSlip);
+			float absSlip = Mathf.Abs(m_wheelHit.sidewaysSlip);
 			// The extremum is only raised below extremumSlip and while the cap still exceeds it.
 			// It is then clamped to staticFrictionMax.
-			if (staticFrictionMax > FSC.extremumValue && absSidewaysSlip < FSC.extremumSlip)
+			if (staticFrictionMax > FSC.extremumValue && absSlip < FSC.extremumSlip)
 			{
-				FSC.extremumValue = GetFixedSlope(CarWheelFriction.MCsideways, absSidewaysSlip, FSC.extremumSlip, FSC.extremumValue, 0.0f);
+				FSC.extremumValue = GetFixedSlope(CarWheelFriction.MCsideways, absSlip, FSC.extremumSlip, FSC.extremumValue, 0.0f);
 				
 				if (FSC.extremumValue > staticFrictionMax)
 					FSC.extremumValue = staticFrictionMax;
 			}
 			
-			if (absSidewaysSlip > FSC.asymptoteSlip)
+			if (absSlip > FSC.asymptoteSlip)
 			{
-				FSC.asymptoteValue = GetFixedSlope(CarWheelFriction.MCsideways, absSidewaysSlip, FSC.asymptoteSlip, FSC.asymptoteValue, SidewaysWheelFriction.driftSlope);
+				FSC.asymptoteValue = GetFixedSlope(CarWheelFriction.MCsideways, absSlip, FSC.asymptoteSlip, FSC.asymptoteValue, SidewaysWheelFriction.driftSlope);
 			}
 			
 			//fix forward
-			absSidewaysSlip = Mathf.Abs(m_wheelHit.forwardSlip);
-			if (absSidewaysSlip > FFC.asymptoteSlip)
+			absSlip = Mathf.Abs(m_wheelHit.forwardSlip);
+			if (absSlip > FFC.asymptoteSlip)
 			{
-				FFC.asymptoteValue = GetFixedSlope(CarWheelFriction.MCforward, absSidewaysSlip, FFC.asymptoteSlip, FFC.asymptoteValue, ForwardWheelFriction.driftSlope);
+				FFC.asymptoteValue = GetFixedSlope(CarWheelFriction.MCforward, absSlip, FFC.asymptoteSlip, FFC.asymptoteValue, ForwardWheelFriction.driftSlope);
 			}
 			
 			if (m_wheelHit.collider.sharedMaterial)
@@ -375,20 +375,20 @@ public class CarWheel : MonoBehaviour
 	{
 		float absSlip = Slip >= 0.0f ? Slip : -Slip;
 		
-		float NormalizedFoxSlip;
+		float normalizedSlip;
 		if ( absSlip < PeakSlip)
 		{
-			NormalizedFoxSlip = absSlip / PeakSlip;
+			normalizedSlip = absSlip / PeakSlip;
 		}
 		else if ( absSlip < MaxSlip)
 		{
-			NormalizedFoxSlip = 1.0f + Mathf.InverseLerp(PeakSlip, MaxSlip, absSlip);
+			normalizedSlip = 1.0f + Mathf.InverseLerp(PeakSlip, MaxSlip, absSlip);
 		}
 		else
 		{
-			NormalizedFoxSlip = 2.0f + absSlip - MaxSlip;
+			normalizedSlip = 2.0f + absSlip - MaxSlip;
 		}
-		return Slip >= 0.0f ? NormalizedFoxSlip : -NormalizedFoxSlip;
+		return Slip >= 0.0f ? normalizedSlip : -normalizedSlip;
 	}
 	
 	float GetFixedSlope(float[] Coefs, float absSlip, float asymSlip, float asymValue, float valueFactor)
@@ -411,6 +411,6 @@ public class CarWheel : MonoBehaviour
 		MaxHitForce = maxHitForce;
 		// The divisor is always a tenth of the limit, so a force of twice the limit adds 10
 		// deformation.
-		HitForceDelimiter = MaxHitForce/10;
+		HitForceDivisor = MaxHitForce/10;
 	}
 }
