@@ -314,39 +314,39 @@ public class WayLevel : MonoBehaviour {
 		
 		
 		if (carIsLoaded==true){
-			foreach(LevelEmitter em in emitters){
+			foreach(LevelEmitter emitter in emitters){
 					// The bounds are strict, so an axle exactly on xmin or xmax matches nothing.
 					// When ranges overlap, the last matching emitter wins.
-					if (em.xmax>axleBack.position.x){
-						if (em.xmin<axleBack.position.x){
-						this.em.emitModeB = em.emit;
-						cc.ForwardWheelFriction.grip = em.GripK*cc.UpgradeWheelK;
-						cs.SkidAudiomode = em.emit;
-						cs.SkidWaterPosition = em.WaterPosition;
+					if (emitter.xmax>axleBack.position.x){
+						if (emitter.xmin<axleBack.position.x){
+						this.em.emitModeB = emitter.emit;
+						cc.ForwardWheelFriction.grip = emitter.GripK*cc.UpgradeWheelK;
+						cs.SkidAudiomode = emitter.emit;
+						cs.SkidWaterPosition = emitter.WaterPosition;
 						}
 					}
 					
 					// Grip is one shared value, so the front axle overwrites what the back axle
 					// set. Skid sound follows only the back axle.
-					if (em.xmax>axleFront.position.x){
-						if (em.xmin<axleFront.position.x){
-						this.em.emitModeF = em.emit;
-						cc.ForwardWheelFriction.grip = em.GripK*cc.UpgradeWheelK;
-						cs.SkidWaterPosition = em.WaterPosition;
+					if (emitter.xmax>axleFront.position.x){
+						if (emitter.xmin<axleFront.position.x){
+						this.em.emitModeF = emitter.emit;
+						cc.ForwardWheelFriction.grip = emitter.GripK*cc.UpgradeWheelK;
+						cs.SkidWaterPosition = emitter.WaterPosition;
 						}
 					}
 					
 					
-					if (em.NeedSnorkel==true){
+					if (emitter.NeedSnorkel==true){
 						// Upgrade 12 at status 3 means the snorkel intake is tested instead of the
 						// normal one.
 						if (us.upgrades[12].status == 3){
-							if (em.xmax>CarSnorkelAirIntake.position.x){
-							if (em.xmin<CarSnorkelAirIntake.position.x){
+							if (emitter.xmax>CarSnorkelAirIntake.position.x){
+							if (emitter.xmin<CarSnorkelAirIntake.position.x){
 								// The stopped check keeps the alarm and message from firing again
 								// every frame.
 								if (engineStopped==false){
-								if (CarSnorkelAirIntake.position.y<em.WaterPosition){
+								if (CarSnorkelAirIntake.position.y<emitter.WaterPosition){
 									 // engine stops
 									StopEngine("hydrolock");
 								}
@@ -354,10 +354,10 @@ public class WayLevel : MonoBehaviour {
 							}
 							}
 						} else {
-							if (em.xmax>CarAirIntake.position.x){
-							if (em.xmin<CarAirIntake.position.x){
+							if (emitter.xmax>CarAirIntake.position.x){
+							if (emitter.xmin<CarAirIntake.position.x){
 								if (engineStopped==false){
-								 if (CarAirIntake.position.y < em.WaterPosition){
+								 if (CarAirIntake.position.y < emitter.WaterPosition){
 									 
 									 StopEngine("hydrolock");
 									
@@ -476,9 +476,9 @@ public class WayLevel : MonoBehaviour {
 	        // values.
 	        skid *= skid;
 	
-	        // Store current values for next time
-	        float leftRightInput = 0;   // -1 to 1 single input for left right axis
-	        float upDownInput = 0;      // -1 to 1 single input for up down axis
+	        // What the car is handed as motorInput and brakeInput, picked from the pedals by gear
+	        float carMotorInput = 0;
+	        float carBrakeInput = 0;
 	
 	        //
 	        // Reverse requires stop
@@ -531,17 +531,17 @@ public class WayLevel : MonoBehaviour {
 	            if (Car.gearInput < 0)
 	            {
 	                // In reverse, pedal B drives and pedal A brakes.
-	                leftRightInput = brakeInput;    // > 0 in reverse gear is backwards (in most racing games RT (right trigger) on an XBOX controller is wired as the brake...
-	                upDownInput = motorInput;
+	                carMotorInput = brakeInput;    // > 0 in reverse gear is backwards (in most racing games RT (right trigger) on an XBOX controller is wired as the brake...
+	                carBrakeInput = motorInput;
 	            }
 	            else
 	            {
-	                leftRightInput = motorInput;	// forward gears
-	                upDownInput = brakeInput;       // right trigger is being used as brake
+	                carMotorInput = motorInput;	// forward gears
+	                carBrakeInput = brakeInput;       // right trigger is being used as brake
 	            }
 	
 	            // If brakes are pressed release braking, ready for next use of RT
-	            if (upDownInput > 0)
+	            if (carBrakeInput > 0)
 	                brakeRelease = false;
 	        }
 	        //
@@ -555,22 +555,22 @@ public class WayLevel : MonoBehaviour {
 	                // When moving forward faster than the threshold, B acts as the brake and does
 	                // not shift into reverse.
 	                Car.gearInput = 1;
-					leftRightInput = motorInput;
-	                upDownInput = brakeInput;
+					carMotorInput = motorInput;
+	                carBrakeInput = brakeInput;
 	            }
 	            // we are going backwards or stationary
 	            // (RT is also reverse gear, basically backwards is negative, forwards is positive regardless of the Y-axis orientation of the LS)
 	            else if (dot <= GEARSPEEDMIN && brakeInput > GEARSPEEDMIN)
 	            {
 	                Car.gearInput = -1;
-					leftRightInput = brakeInput;
-	                upDownInput = 0;
+					carMotorInput = brakeInput;
+	                carBrakeInput = 0;
 	            }
 	            else if (motorInput > GEARSPEEDMIN && brakeInput <= 0)
 	            {
 	                Car.gearInput = 1;
-						leftRightInput = motorInput;
-		                upDownInput = 0; 
+						carMotorInput = motorInput;
+		                carBrakeInput = 0; 
 	            }
 	            else if (motorInput > GEARSPEEDMIN)
 	            {
@@ -590,8 +590,8 @@ public class WayLevel : MonoBehaviour {
 	        }
 		   
 		   Car.steerInput = steerInput;
-			Car.motorInput = leftRightInput;
-			Car.brakeInput = upDownInput;
+			Car.motorInput = carMotorInput;
+			Car.brakeInput = carBrakeInput;
 			
 			// The caller must pass this back in on the next call, because it is the only place the
 			// release state is kept.
@@ -660,8 +660,8 @@ public class WayLevel : MonoBehaviour {
 		}
 		
 		foreach (Transform child in GameObject.Find("AllTrophys").transform){
-			Trophy trofi = (Trophy) child.gameObject.GetComponent(typeof(Trophy));
-			trofi.InitTrophy(PrizeTaker);			
+			Trophy trophy = (Trophy) child.gameObject.GetComponent(typeof(Trophy));
+			trophy.InitTrophy(PrizeTaker);			
 		}
 		
 	}	
