@@ -34,11 +34,11 @@ public class Level : MonoBehaviour {
 		cc.readUserInput = false;
 		
 		Money = PlayerPrefs.GetInt("Money", 0);
-		UpdateMOney();
+		UpdateMoney();
 		UpdateAllUpgradesCards();
 	}
 	
-	public void UpdateMOney(){
+	public void UpdateMoney(){
 		lblMoney.text = Money.ToString();
 		PlayerPrefs.SetInt("Money", Money);
 	}

@@ -31,7 +31,7 @@ public class ShopLevel : MonoBehaviour {
 		
 		// A fresh profile starts with 2500.
 		Money = PlayerPrefs.GetInt("Money", 2500);
-		UpdateMOney();
+		UpdateMoney();
 	}
 	
 	// Update is called once per frame
@@ -142,7 +142,7 @@ public class ShopLevel : MonoBehaviour {
 		lb.text = Text;
 	}
 
-	public void UpdateMOney() {
+	public void UpdateMoney() {
 		lblMoney.text = Money.ToString();
 		// Every money display update also saves the value.
 		PlayerPrefs.SetInt("Money", Money);
@@ -154,7 +154,7 @@ public class ShopLevel : MonoBehaviour {
 		
 		// No balance check here; Money can go negative if this is called without enough funds.
 		Money -= CurCarPrice;
-		UpdateMOney();
+		UpdateMoney();
 		
 		SetPlayerCar(car.name);
 		

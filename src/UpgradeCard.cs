@@ -123,7 +123,7 @@ public class UpgradeCard : MonoBehaviour
 				level.Money-=UAS.upgrades[upgradeNumber].Price;
 				AM.PlaySound("cash");
 				SetUpgradeCardLabels();
-				level.UpdateMOney();
+				level.UpdateMoney();
 			}
 			else
 			{
