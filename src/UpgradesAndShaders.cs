@@ -76,7 +76,7 @@ public class UpgradesAndShaders : MonoBehaviour {
 		if (isOn) DeinstallSameUpgrade(upgrades[num].kind);
 		// Removing a part first removes any fitted upgrade whose upgradeRequred points at it, e.g.
 		// removing 13 (Extreme spring) also removes 14 (Extreme wheels).
-		if (!isOn) DeinstallDepencyUpgrade(num);
+		if (!isOn) DeinstallDependencyUpgrade(num);
 
 
 		Transform[] transforms = gameObject.GetComponentsInChildren<Transform>(true);
@@ -239,7 +239,7 @@ public class UpgradesAndShaders : MonoBehaviour {
 		if (upgrades[num].MaxCount>upgrades[num].count) upgrades[num].count=upgrades[num].MaxCount;
 		
 		// Status 3 marks an upgrade fitted in this session and status 1 one that was removed;
-		// DeinstallSameUpgrade and DeinstallDepencyUpgrade only react to 3, and SetupAllUpgrades
+		// DeinstallSameUpgrade and DeinstallDependencyUpgrade only react to 3, and SetupAllUpgrades
 		// only fits 2.
 		if (isOn) upgrades[num].status = 3;
 		if (!isOn) upgrades[num].status = 1;
@@ -550,7 +550,7 @@ public class UpgradesAndShaders : MonoBehaviour {
 		    InstallUpgrade(i,false);
 	}
 	
-	void DeinstallDepencyUpgrade(int number) {
+	void DeinstallDependencyUpgrade(int number) {
 		for (int i=0; i<upgrades.Length; i++)
 		  if (upgrades[i].upgradeRequred == number && upgrades[i].status==3)
 		    InstallUpgrade(i,false);

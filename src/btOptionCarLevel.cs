@@ -11,14 +11,14 @@ public class btOptionCarLevel : MonoBehaviour {
 	/// <summary>
 	/// Indexed by CarsQuality, so the stored value must stay 0 to 3.
 	/// </summary>
-	private string[] qS = {"Min","Low","Medium","High"};
+	private string[] qualityNames = {"Min","Low","Medium","High"};
 	
 	void Start () {
 		// Default 2 shows "Medium".
 		int status = PlayerPrefs.GetInt("CarsQuality", 2);
 		
 		UILabel UL = (UILabel)GameObject.Find("cQualityLabel").GetComponent(typeof(UILabel));
-		UL.text = qS[status];
+		UL.text = qualityNames[status];
 		
 		qi0.SetActive(status==0);
 		qi1.SetActive(status==1);
@@ -35,7 +35,7 @@ public class btOptionCarLevel : MonoBehaviour {
 		
 		PlayerPrefs.SetInt("CarsQuality", status);
 		UILabel UL = (UILabel)GameObject.Find("cQualityLabel").GetComponent(typeof(UILabel));
-		UL.text = qS[status];
+		UL.text = qualityNames[status];
 		
 		qi0.SetActive(status==0);
 		qi1.SetActive(status==1);
