@@ -43,8 +43,7 @@ public class AudioManager : MonoBehaviour {
 		
 		if(tracks.Length > 0){
 			int trackNum = Random.Range(0,tracks.Length);
-			string str = "Music/track"+tracks[trackNum];
-			currentClip = Resources.Load(str) as AudioClip;	
+			currentClip = Resources.Load("Music/track"+tracks[trackNum]) as AudioClip;	
 		}
 		
 		// Set even when there are no tracks, so StartMusic never loads a second time.

@@ -66,8 +66,8 @@ public class UpgradesAndShaders : MonoBehaviour {
 		
 		
 		if (!block_sound){
-		AudioManager audio1=(AudioManager)GameObject.Find("_AudioManager").GetComponent(typeof(AudioManager));
-		audio1.PlaySound("upgrade");}
+		AudioManager audioManager=(AudioManager)GameObject.Find("_AudioManager").GetComponent(typeof(AudioManager));
+		audioManager.PlaySound("upgrade");}
 		
 		
 		// Re-enters InstallUpgrade with isOn false for the fitted upgrade of the same kind, so its

@@ -397,8 +397,8 @@ public class WayLevel : MonoBehaviour {
 	
 	
 	void SetSpriteAlpha (Transform sprite, float a){
-		UISprite aw = (UISprite) sprite.gameObject.GetComponent(typeof(UISprite));
-		aw.alpha = a;
+		UISprite s = (UISprite) sprite.gameObject.GetComponent(typeof(UISprite));
+		s.alpha = a;
 	}
 	
 	
